@@ -11,6 +11,8 @@ public class UIButtonSoundEvent : MonoBehaviour
 
     private void Start()
     {
+        UI_Click = GameObject.Find("UI_Click").GetComponent<AudioSource>();
+        UI_ConfirmFeedback = GameObject.Find("UI_ConfirmFeedback").GetComponent<AudioSource>();
     }
 
     //Appelée quand la souris passe sur le bouton
