@@ -67,56 +67,43 @@ public static class Program
     public static void Run(string line)
     {
         string[] word = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        bool player = word.Length > 1 && (word[1] == "Conk" || word[1] == "Bepis");
         int number = 0;
-        bool command = word.Length > 0 && word[0] switch
-        {
-            "press" => true,
-            "hover" or "click" => word.Length == 1,
-            "gears" or "parts" or "total" => player && word.Length == 3 && int.TryParse(word[2], out number),
-            "repair" => player && word.Length == 2,
-            "break" => player && word.Length == 3 && (word[2] == "body" || word[2] == "leg"),
-            _ => false
-        };
-        if (!command)
-        {
-            Console.WriteLine("not a command: " + line);
-            return;
-        }
-        Hud hud = player ? objects[word[1] + "Hud"].GetComponent<Hud>() : null;
         try
         {
-            switch (word[0])
+            switch (word)
             {
-                case "press":
-                    Engine.Frame(word.Skip(1).ToArray());
+                case ["press", .. string[] buttons]:
+                    Engine.Frame(buttons);
                     break;
-                case "hover":
+                case ["hover"]:
                     objects["Button"].GetComponent<UIButtonSoundEvent>().OnPointerEnter();
                     break;
-                case "click":
+                case ["click"]:
                     objects["Button"].GetComponent<UIButtonSoundEvent>().OnPointerDown();
                     break;
-                case "gears":
-                    hud.UpdateGear(number);
+                case ["gears", "Conk" or "Bepis", var count] when int.TryParse(count, out number):
+                    objects[word[1] + "Hud"].GetComponent<Hud>().UpdateGear(number);
                     break;
-                case "parts":
-                    hud.UpdateParts(number);
+                case ["parts", "Conk" or "Bepis", var code] when int.TryParse(code, out number):
+                    objects[word[1] + "Hud"].GetComponent<Hud>().UpdateParts(number);
                     break;
-                case "total":
-                    hud.UpdateTotalGears(number);
+                case ["total", "Conk" or "Bepis", var total] when int.TryParse(total, out number):
+                    objects[word[1] + "Hud"].GetComponent<Hud>().UpdateTotalGears(number);
                     break;
-                case "repair":
+                case ["repair", "Conk" or "Bepis"]:
                     objects[word[1] + "Repair"].GetComponent<RepairScreen>().ShowRepairScreen(objects[word[1]]);
                     break;
-                case "break":
+                case ["break", "Conk" or "Bepis", "body" or "leg"]:
                     objects[word[1]].transform.Find(word[2] == "body" ? "empty_HurtboxBody" : "empty_HurtboxLeg").GetComponent<PlayerPartsLife>().durability = 0;
                     break;
+                default:
+                    Console.WriteLine("not a command: " + line);
+                    return;
             }
         }
         catch (Exception exception)
         {
-            // As Unity's console, the exception is logged and the game goes on.
+            // As in Unity's console, the exception is logged and the game goes on.
             Console.WriteLine(exception.GetType().Name + ": " + exception.Message);
         }
         Console.WriteLine(Show());
