@@ -47,9 +47,9 @@ public class RepairScreen : MonoBehaviour
 
             if(!isTopUpgraded)
             {
-                // A repair needs this screen's controller to match the repaired player's and the
-                // part's durability to be exactly zero.
-                if (Input.GetButtonDown(controller + "XboxY") && controller == repairedPlayer.GetComponent<PlayerController>().controller && repairedPlayer.transform.Find("empty_HurtboxBody").GetComponent<PlayerPartsLife>().durability == 0)
+                // A repair needs this screen's controller to match the repaired player's, the
+                // part's durability to be exactly zero and a gear to spend.
+                if (Input.GetButtonDown(controller + "XboxY") && controller == repairedPlayer.GetComponent<PlayerController>().controller && repairedPlayer.transform.Find("empty_HurtboxBody").GetComponent<PlayerPartsLife>().durability == 0 && gearsNumber > 0)
                 {
                     Debug.Log("Le controller utilisé est" + controller);
                     // The GameManager point is removed before the local count drops, so both
@@ -70,7 +70,7 @@ public class RepairScreen : MonoBehaviour
             
             if(!isBottomUpgraded)
             {
-                if (Input.GetButtonDown(controller + "XboxX") && controller == repairedPlayer.GetComponent<PlayerController>().controller && repairedPlayer.transform.Find("empty_HurtboxLeg").GetComponent<PlayerPartsLife>().durability == 0)
+                if (Input.GetButtonDown(controller + "XboxX") && controller == repairedPlayer.GetComponent<PlayerController>().controller && repairedPlayer.transform.Find("empty_HurtboxLeg").GetComponent<PlayerPartsLife>().durability == 0 && gearsNumber > 0)
                     {
                         Debug.Log("Le controller utilisé est" + controller);
                         GameObject.Find("GameManager").GetComponent<GameManager>().RemovePoint(repairedPlayer.tag);

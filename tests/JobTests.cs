@@ -66,7 +66,9 @@ public class JobTests
     [Fact]
     public void BodyRepairSpendsAGearOnceUntilClosed()
     {
-        Run("break Conk body", "repair Conk", "press c1XboxY");
+        Run("total Conk 0", "break Conk body", "repair Conk", "press c1XboxY");
+        Assert.Equal(0, Part("empty_HurtboxBody").durability);
+        Run("total Conk 9", "press c1XboxY");
         Assert.Equal(8, Get<GameManager>("GameManager").gearsConk);
         Assert.Equal("8x", Get<Text>("ConkTotal").text);
         Assert.Equal(1, Part("empty_HurtboxBody").durability);
@@ -79,7 +81,9 @@ public class JobTests
     [Fact]
     public void LegRepairSpendsAGear()
     {
-        Run("break Conk leg", "repair Conk", "press c1XboxX");
+        Run("total Conk 0", "break Conk leg", "repair Conk", "press c1XboxX");
+        Assert.Equal(0, Part("empty_HurtboxLeg").durability);
+        Run("total Conk 9", "press c1XboxX");
         Assert.Equal(8, Get<GameManager>("GameManager").gearsConk);
         Assert.Equal("8x", Get<Text>("ConkRepairGears").text);
         Assert.Equal(1, Part("empty_HurtboxLeg").durability);
